@@ -470,22 +470,20 @@ public class GameManager : MonoBehaviour
         string timeStr = string.Empty;
         if (time >= 3600)
         {
-            // Fields are hours, minutes and seconds. The seconds term subtracts whole hours, not
-            // hour-seconds, so seconds only come out right when the hour count is a multiple of
-            // 60. For example, 3725 gives "1:02:04".
-            if ((time - (time / 3600)) % 60 < 10 && (time % 3600) / 60 < 10)
+            // Fields are hours, minutes and seconds. For example, 3725 gives "1:02:05".
+            if (time % 60 < 10 && (time % 3600) / 60 < 10)
             {
-                return timeStr = string.Format("{0}:0{1}:0{2}", time / 3600, (time % 3600) / 60, (time - (time / 3600)) % 60);
+                return timeStr = string.Format("{0}:0{1}:0{2}", time / 3600, (time % 3600) / 60, time % 60);
             }
             else if ((time % 3600) / 60 < 10)
             {
-                return timeStr = string.Format("{0}:0{1}:{2}", time / 3600, (time % 3600) / 60, (time - (time / 3600)) % 60);
+                return timeStr = string.Format("{0}:0{1}:{2}", time / 3600, (time % 3600) / 60, time % 60);
             }
-            else if ((time - (time / 3600)) % 60 < 10)
+            else if (time % 60 < 10)
             {
-                return timeStr = string.Format("{0}:{1}:0{2}", time / 3600, (time % 3600) / 60, (time - (time / 3600)) % 60);
+                return timeStr = string.Format("{0}:{1}:0{2}", time / 3600, (time % 3600) / 60, time % 60);
             }
-            return timeStr = string.Format("{0}:{1}:{2}", time / 3600, (time % 3600) / 60, (time - (time / 3600)) % 60);
+            return timeStr = string.Format("{0}:{1}:{2}", time / 3600, (time % 3600) / 60, time % 60);
         }
         else if (time >= 60)
         {
