@@ -189,7 +189,7 @@ public static class Scenes
 
     static Block MakeBlock(string name, Transform parent, Sprite[] states, Sprite hit)
     {
-        Block block = Add<Image>(name, parent).gameObject.AddComponent<Block>();
+        Block block = Picture(name, parent, "block 1").gameObject.AddComponent<Block>();
         Set(block, "_stateSprites", states, "_hitSprite", hit);
         return block;
     }

@@ -27,7 +27,6 @@ public class BetterOutline : Shadow {
 			verts.Capacity = neededCapacity;
 		
 		int count = verts.Count;
-		end = verts.Count;
 		for(int x = -1; x <= 1; x++){
 			for(int y = -1; y <= 1; y++){
 				if(x == 0 || y == 0)

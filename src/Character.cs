@@ -36,6 +36,7 @@ public class Character : MonoBehaviour
     public void OnAttack()
     {
         GetComponent<Image>().sprite = _attack[_select];
+        CancelInvoke("Refresh");
         Invoke("Refresh", _attackTime);
     }
 

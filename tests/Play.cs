@@ -38,13 +38,23 @@ static class Play
 
     public static void Tap(string name)
     {
-        EngineHost.PointerDown(GameObject.Find(name));
+        GameObject target = GameObject.Find(name);
+        Assert.True(target != null, "no active " + name);
+        EngineHost.PointerDown(target);
         Step();
     }
 
     public static T Find<T>(string name)
     {
         return GameObject.Find(name).GetComponent<T>();
+    }
+
+    /// <summary>A new object under the parent (if any) with that component, added unless it has it.</summary>
+    public static T Make<T>(string name, Component parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent?.transform, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
     /// <summary>What the action writes to the log.</summary>

@@ -254,6 +254,11 @@ namespace UnityEngine
         {
             EngineHost.invokes.Add(new EngineHost.PendingInvoke { owner = this, method = methodName, due = Time.time + time });
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineHost.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+        }
     }
 
     public sealed class Coroutine
