@@ -92,8 +92,8 @@ public static class Scenes
         GameObject start = Obj("start", c);
         Button("startButton", start.transform, gm.OnGameStart).gameObject.AddComponent<ButtonBlink>();
         GameObject ingame = Obj("ingame", c);
-        Add<TouchHit>("hit", ingame.transform);
-        Add<TouchHug>("hug", ingame.transform);
+        Picture("hit", ingame.transform, "hit area").gameObject.AddComponent<TouchHit>();
+        Picture("hug", ingame.transform, "hug area").gameObject.AddComponent<TouchHug>();
         Button("switch", ingame.transform, gm.SwitchCharacter);
 
         GameObject end = Obj("end", c);
