@@ -237,6 +237,7 @@ public class MainGameTests
             Assert.True(pays[round] > 0 == Shown("freeGift"), "round " + round);
             if (pays[round] > 0)
             {
+                Assert.Equal(round == 3 ? "gift box" : "movie play", Play.Find<Image>("freeGiftIcon").sprite.name);
                 int hearts = Gm.heartCount;
                 string log = Play.Log(() => Play.Tap("freeGift"));
                 Assert.Equal(round != 3, log.Contains("ad shown"));
@@ -421,14 +422,10 @@ public class MainGameTests
         Assert.True(GameObject.Find("BGMPlayer").GetComponent<AudioSource>().isPlaying);
         Assert.Contains("play main bgm", log);
         SoundPlayManager sound = SoundPlayManager.instance;
-        log = Play.Log(() =>
+        for (int i = 0; i < 4; i++)
         {
-            for (int i = 0; i < 4; i++)
-            {
-                sound.PlayHit();
-            }
-        });
-        Assert.Equal(3, log.Split("play hit").Length - 1);
+            Assert.Equal(i < 3 ? "play hit (volume 1)" : "", Play.Log(sound.PlayHit).Trim());
+        }
         Play.Step(0.25f);
         log = Play.Log(() =>
         {
