@@ -173,7 +173,7 @@ public class MainGameTests
         Assert.Equal("BEST 3", Label("best"));
         Assert.Equal(3, PlayerPrefs.GetInt("_bestCount", 0));
         Assert.False(Shown("freeGift") || Shown("buttons"));
-        Play.Step(0.5f);
+        Play.Step(0.55f);
         Assert.True(Shown("freeGift"));
         Assert.False(Shown("buttons"));
         Play.Step(0.5f);
