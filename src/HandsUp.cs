@@ -185,6 +185,7 @@ public class HandsUp : MonoBehaviour
         rSpeed = 180f;
         uSum = 0f;
         uSpeed = 0.7f;
+        vSize = armU.localScale;
         while (true)
         {
             yield return null;

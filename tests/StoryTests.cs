@@ -77,6 +77,7 @@ public class StoryTests
         Assert.Equal(0, lower[1].localRotation.eulerAngles.z);
         Play.Step(0.4f);
         Assert.InRange(lower[1].localRotation.eulerAngles.z, 270, 355);
+        Assert.Equal(Vector3.one, upper[1].localScale);
         Play.Step(1);
         Assert.Equal(0, lower[1].localRotation.eulerAngles.z);
         Assert.Equal(Vector3.zero, lower[1].localPosition);
