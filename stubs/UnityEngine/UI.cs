@@ -123,23 +123,11 @@ namespace UnityEngine.UI
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
-    public class Shadow : BaseMeshEffect
+    /// <summary>Its mesh pass is the subclass's; this class gives the colour, distance and copy step.</summary>
+    public abstract class Shadow : BaseMeshEffect
     {
         public Color effectColor = new Color(0, 0, 0, 0.5f);
         public Vector2 effectDistance = new Vector2(1, -1);
-
-        public override void ModifyMesh(VertexHelper vh)
-        {
-            if (!IsActive())
-            {
-                return;
-            }
-            var verts = new List<UIVertex>();
-            vh.GetUIVertexStream(verts);
-            ApplyShadowZeroAlloc(verts, effectColor, 0, verts.Count, effectDistance.x, effectDistance.y);
-            vh.Clear();
-            vh.AddUIVertexTriangleStream(verts);
-        }
 
         /// <summary>
         /// For each vertex in [start, end): appends an unchanged copy at the end, and moves the one in
