@@ -130,6 +130,8 @@ public class BirdFly : MonoBehaviour
 
                     MainGame.isGiftBoxOpen = false;
                     fSpeed = speed;
+                    // Empties the centre window until the bird turns, so it stops once a pass.
+                    bPosX2 = bPosX1;
                 }
                 else if (Time.time - blinkTimer > 0.2f)
                 {

@@ -32,6 +32,7 @@ public class BlastEffect : MonoBehaviour
             else
             {
                 this.transform.localScale = oSize;
+                vSize = oSize;
                 isActing = false;
             }
         }	

@@ -119,9 +119,7 @@ public class ElfMoves : MonoBehaviour
                 elf.anchoredPosition3D = Vector3.Lerp(posS, posE, fracJourney);
 
                 // 성곽 뒤로 가려지는 지점에 도착하면 끝.
-                sum += fracJourney;
-                // The sum adds a fraction each frame but is compared with a distance, so how far
-                // the elf actually gets depends on frame rate and distance.
+                sum = distCovered;
                 if (sum > sLength)
                 {
                     isDone = true;

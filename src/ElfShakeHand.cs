@@ -89,10 +89,9 @@ public class ElfShakeHand : MonoBehaviour
                 break;
             }
 
-            // The step uses Time.time, not deltaTime, so later in play it turns further per frame
-            // and the 49-degree limit is reached in fewer frames.
-            hand.Rotate(direction1, speed * Time.time);
-            sum += speed * Time.time;
+            // The step grows with the time since this wave began, so every wave swings alike.
+            hand.Rotate(direction1, speed * (Time.time - timer));
+            sum += speed * (Time.time - timer);
 
             speed *= 1.01f;
         }
@@ -112,8 +111,8 @@ public class ElfShakeHand : MonoBehaviour
                 break;
             }
 
-            hand.Rotate(direction2, speed * Time.time);
-            sum += speed * Time.time;
+            hand.Rotate(direction2, speed * (Time.time - timer));
+            sum += speed * (Time.time - timer);
         }
 
         hand.rotation = Quaternion.Euler(oAngles.x, oAngles.y, oAngles.z);
@@ -152,7 +151,7 @@ public class ElfShakeHand : MonoBehaviour
         flower[fIdx].SetAsFirstSibling(); // 팅커벨 뒤로.
 
         fSpeed = 120f;
-        sum = 0f;
+        float sum = 0f;
 
         // 포물선 그리기.
         // 반지름 50  좌우로는 5씩.

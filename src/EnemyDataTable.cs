@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class EnemyDataTable
@@ -78,12 +79,11 @@ public class EnemyDataTable
 			newData._defenseLvUp = int.Parse(sVal[22]);
 			newData._selfHeal = int.Parse(sVal[23]);
 			newData._selfhealLvUp = int.Parse(sVal[24]);
-			// float.Parse follows the current culture, so a decimal point may fail to parse where
-			// the culture uses a comma.
-			newData._dodgePercent = float.Parse(sVal[25]);
-			newData._dodgePercentLvUp = float.Parse(sVal[26]);
-			newData._criticalPercent = float.Parse(sVal[27]);
-			newData._criticalPercentLvUp = float.Parse(sVal[28]);
+			// Decimals are read with a point whatever the device culture.
+			newData._dodgePercent = float.Parse(sVal[25], CultureInfo.InvariantCulture);
+			newData._dodgePercentLvUp = float.Parse(sVal[26], CultureInfo.InvariantCulture);
+			newData._criticalPercent = float.Parse(sVal[27], CultureInfo.InvariantCulture);
+			newData._criticalPercentLvUp = float.Parse(sVal[28], CultureInfo.InvariantCulture);
 			newData._earthAtk = int.Parse(sVal[29]);
 			newData._earthAtkLvUp = int.Parse(sVal[30]);
 			newData._fireAtk = int.Parse(sVal[31]);
@@ -92,16 +92,16 @@ public class EnemyDataTable
 			newData._windAtkLvUp = int.Parse(sVal[34]);
 			newData._waterAtk = int.Parse(sVal[35]);
 			newData._waterAtkLvUp = int.Parse(sVal[36]);
-			newData._earthResist = float.Parse(sVal[37]);
-			newData._earthResistLvUp = float.Parse(sVal[38]);
-			newData._fireResist = float.Parse(sVal[39]);
-			newData._fireResistLvUp = float.Parse(sVal[40]);
-			newData._windResist = float.Parse(sVal[41]);
-			newData._windResistLvUp = float.Parse(sVal[42]);
-			newData._waterResist = float.Parse(sVal[43]);
-			newData._waterResistLvUp = float.Parse(sVal[44]);
-			newData._attackDelay = float.Parse(sVal[45]);
-			newData._moveSpeed = float.Parse(sVal[46]);
+			newData._earthResist = float.Parse(sVal[37], CultureInfo.InvariantCulture);
+			newData._earthResistLvUp = float.Parse(sVal[38], CultureInfo.InvariantCulture);
+			newData._fireResist = float.Parse(sVal[39], CultureInfo.InvariantCulture);
+			newData._fireResistLvUp = float.Parse(sVal[40], CultureInfo.InvariantCulture);
+			newData._windResist = float.Parse(sVal[41], CultureInfo.InvariantCulture);
+			newData._windResistLvUp = float.Parse(sVal[42], CultureInfo.InvariantCulture);
+			newData._waterResist = float.Parse(sVal[43], CultureInfo.InvariantCulture);
+			newData._waterResistLvUp = float.Parse(sVal[44], CultureInfo.InvariantCulture);
+			newData._attackDelay = float.Parse(sVal[45], CultureInfo.InvariantCulture);
+			newData._moveSpeed = float.Parse(sVal[46], CultureInfo.InvariantCulture);
 			newData._xp = int.Parse(sVal[47]);
 			newData._moneyDropChance = int.Parse(sVal[48]);
 			newData._moneyDropMin = int.Parse(sVal[49]);
@@ -109,13 +109,13 @@ public class EnemyDataTable
 			newData._enchantGoodsType = int.Parse(sVal[51]);
 			newData._enchantDefaultValue = int.Parse(sVal[52]);
 			newData._enchantAddValue = int.Parse(sVal[53]);
-			newData._hpAbsorb = float.Parse(sVal[54]);
-			newData._hpAbsorbLv = float.Parse(sVal[55]);
-			newData._criticalDamagePer = float.Parse(sVal[56]);
-			newData._criticalDamagePerLv = float.Parse(sVal[57]);
-			newData._hitPer = float.Parse(sVal[58]);
-			newData._hitPerLv = float.Parse(sVal[59]);
-			newData._scale = float.Parse(sVal[60]);
+			newData._hpAbsorb = float.Parse(sVal[54], CultureInfo.InvariantCulture);
+			newData._hpAbsorbLv = float.Parse(sVal[55], CultureInfo.InvariantCulture);
+			newData._criticalDamagePer = float.Parse(sVal[56], CultureInfo.InvariantCulture);
+			newData._criticalDamagePerLv = float.Parse(sVal[57], CultureInfo.InvariantCulture);
+			newData._hitPer = float.Parse(sVal[58], CultureInfo.InvariantCulture);
+			newData._hitPerLv = float.Parse(sVal[59], CultureInfo.InvariantCulture);
+			newData._scale = float.Parse(sVal[60], CultureInfo.InvariantCulture);
 			newData._strongStone = int.Parse(sVal[61]);
 			newData._evolutionStone = int.Parse(sVal[62]);
 			newData._questTable = int.Parse(sVal[63]);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
@@ -62,10 +63,9 @@ public class GaugeSpeedTable
 			data.index				= int.Parse(items[0]);
 
 			data.currentHitCount	= int.Parse(items[1]);
-			// float.Parse uses the current culture, so the decimal separator in the file must
-			// match the device culture.
-			data.up					= float.Parse(items[2]);
-			data.down				= float.Parse(items[3]);
+			// Decimals are read with a point whatever the device culture.
+			data.up					= float.Parse(items[2], CultureInfo.InvariantCulture);
+			data.down				= float.Parse(items[3], CultureInfo.InvariantCulture);
 
 			_gaugeSpeedScriptData.Add(ii, data);
 		}
@@ -568,9 +568,8 @@ public class GameManager : MonoBehaviour
     void AddTime()
     {
         float currentInners = _gaugeBar.fillAmount;
-        // The gain is scaled by the frame's deltaTime even though it happens once per tap. The
-        // same tap fills more on slow frames. Values are capped at 1 but not floored.
-        currentInners = currentInners + (_listGameTimer[_currentHitIndex].addTime * Time.deltaTime);
+        // The gain is added once per tap. Values are capped at 1 but not floored.
+        currentInners = currentInners + _listGameTimer[_currentHitIndex].addTime;
         _gaugeBar.fillAmount = currentInners >= 1.0f ? 1.0f : currentInners;
 
         _tweenCountLabel.DORestart();
@@ -1032,6 +1031,7 @@ public class GameManager : MonoBehaviour
 
     public void ExitPopupYes()
     {
+        PlayerPrefs.Save();
         System.Diagnostics.Process currentProcess = System.Diagnostics.Process.GetCurrentProcess();
         currentProcess.Kill();
     }

@@ -11,7 +11,7 @@ public class HandsUp : MonoBehaviour
     /// </summary>
     public int status = 1; // 자리에 앉음, 어깨 올리기, 손 올리기, 손 내리기.
     private Transform armU, armL, armW;
-    private bool isDone, isShoulderMoving, isLeft = true;
+    private bool isDone, isDownDone, isShoulderMoving, isLeft = true;
     private float uSpeed, rSpeed = 80f, rSum, uSum;
     private float amplitude, bSpeed, basePosY;
     private Vector3 vSize, posT, basePosW, basePosL, basePosU;
@@ -60,7 +60,7 @@ public class HandsUp : MonoBehaviour
         // 손 올리기.
         else if (status == 2)
         {
-            // isDone is never reset, so only one of status 2 or 3 ever runs its coroutine.
+            // Status 2 and 3 each run their coroutine once, so the hand can go up and then down.
             if (!isDone)
             {
                 isDone = true;
@@ -71,9 +71,9 @@ public class HandsUp : MonoBehaviour
         // 손 내리기.
         else if (status == 3)
         {
-            if (!isDone)
+            if (!isDownDone)
             {
-                isDone = true;
+                isDownDone = true;
                 StartCoroutine(HandDown());
             }
         }

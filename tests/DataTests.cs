@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using GooglePlayGames.Native.PInvoke;
 using UnityEngine;
@@ -12,11 +13,18 @@ public class DataTests
     public void GetEnemyDataReadsTheTableRowsInColumnOrder()
     {
         EngineHost.Reset();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        (comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+        CultureInfo.CurrentCulture = comma;
         var data = Play.Make<GameDataManager>("data");
+        CultureInfo.CurrentCulture = culture;
         EnemyData goblin = data.GetEnemyData(0);
         Assert.Equal(("고블린", "Goblin", "goblin_icon"), (goblin._nameKOREA, goblin._nameUSA, goblin._iconName));
         Assert.Equal((100, 5, 8), (goblin._hp, goblin._attackMin, goblin._enemyAttackMax));
         Assert.Equal((12, 2, 16, 3), (goblin._skillAttackMin, goblin._skillAttackMinLvUp, goblin._skillAttackMax, goblin._skillAttackMaxLvUp));
+        Assert.Equal((5f, 0.1f, 1.5f), (goblin._dodgePercent, goblin._earthResist, goblin._criticalDamagePer));
+        Assert.Equal((0.05f, 0.1f), (data.GetGaugeSpeedData(0).up, data.GetGaugeSpeedData(0).down));
         Assert.Equal("Troll", data.GetEnemyData(2)._nameUSA);
         Assert.Null(data.GetEnemyData(3));
     }

@@ -30,6 +30,10 @@ public class DecorationTests
         Play.Step(0.5f);
         Assert.Equal(0.1f, blast.transform.localScale.x);
         Assert.False(blast.isActing);
+
+        blast.isActing = true;
+        Play.Step(0.1f);
+        Assert.InRange(blast.transform.localScale.x, 0.15f, 0.6f);
     }
 
     [Fact]

@@ -110,10 +110,11 @@ public class MainGameTests
         string count = Label("count");
         BlockState next = Gm._block[1].curState;
         float gauge = Play.Find<Image>("gauge").fillAmount;
-        Play.Tap("hit");
+        EngineHost.PointerDown(GameObject.Find("hit"));
+        EngineHost.Step(2 * Play.Frame);
         Assert.Equal((int.Parse(count) + 1).ToString(), Label("count"));
         Assert.Equal(next, Front);
-        Assert.True(Play.Find<Image>("gauge").fillAmount > gauge);
+        Assert.Equal(gauge + 0.05f - 0.2f * Play.Frame, Play.Find<Image>("gauge").fillAmount, 4);
         Assert.True(Shown("rightPung0") && Shown("leftHit0"));
         Assert.Equal("character0 attack", Play.Find<Image>("leftCharacter").sprite.name);
         Play.Step(0.4f);

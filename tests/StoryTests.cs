@@ -44,14 +44,18 @@ public class StoryTests
         var hand = Play.Make<ElfShakeHand>("hand", elf);
         hand.tag = "elfNo_0";
         hand.transform.localPosition = new Vector3(50, 100, 0);
+        float z = 0, step = 0;
         while (hand.flowerCnt == 0 && Time.time < 20)
         {
             Play.Step();
+            step = Math.Max(step, Math.Abs((hand.transform.localRotation.eulerAngles.z - z + 540) % 360 - 180));
+            z = hand.transform.localRotation.eulerAngles.z;
         }
-        Assert.InRange(Time.time, 10, 16.1f);
-        Assert.InRange(hand.transform.localRotation.eulerAngles.z, 290, 312);
+        Assert.InRange(Time.time, 11, 17.3f);
+        Assert.InRange(z, 308, 312);
+        Assert.InRange(step, 1, 3);
 
-        Play.Step(3);
+        Play.Step(4.5f);
         Assert.Equal(0, hand.transform.localRotation.eulerAngles.z);
         Transform flower = MainGame.canvas2.GetChild(0);
         float landed = flower.localPosition.y;
@@ -82,6 +86,11 @@ public class StoryTests
         Assert.Equal(0, lower[1].localRotation.eulerAngles.z);
         Assert.Equal(Vector3.zero, lower[1].localPosition);
         Assert.Equal(Vector3.one, upper[1].localScale);
+
+        left.status = 3;
+        Play.Step(3);
+        Assert.Equal(0, lower[0].localRotation.eulerAngles.z);
+        Assert.Equal(Vector3.one, upper[0].localScale);
     }
 
     [Fact]
@@ -107,6 +116,7 @@ public class StoryTests
         Play.Step(2);
         Assert.Same(canvas.transform, box.parent);
         Assert.Equal(new Vector3(x, 0, 0), box.localPosition);
+        Assert.True(bird.transform.localPosition.x < x - 100);
         Assert.False(MainGame.isGiftBoxOpen);
         Assert.False(bird.isOut);
 

@@ -121,7 +121,7 @@ namespace UnityEngine
             Save();
         }
 
-        static void Save()
+        public static void Save()
         {
             if (_path != null)
             {
