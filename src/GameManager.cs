@@ -33,8 +33,7 @@ public class GaugeSpeedTable
 	public static string[] ReadFileOut(string path)
 	{
 		string[] linebreak =  { "\n" };
-		TextAsset bindata = null;
-		bindata = Resources.Load(path) as TextAsset;
+		TextAsset bindata = Resources.Load(path) as TextAsset;
 		string[] lines = bindata.text.Split(linebreak, 0);
 		return lines;
 	}
@@ -78,7 +77,7 @@ public class GaugeSpeedTable
 		if (index >= _gaugeSpeedScriptData.Count)
 			return null;
 
-		GaugeSpeedData basedata = new GaugeSpeedData();
+		GaugeSpeedData basedata;
 		_gaugeSpeedScriptData.TryGetValue(index, out basedata);
 		if (basedata == null)
 			return null;
@@ -473,17 +472,17 @@ public class GameManager : MonoBehaviour
             // Fields are hours, minutes and seconds. For example, 3725 gives "1:02:05".
             if (time % 60 < 10 && (time % 3600) / 60 < 10)
             {
-                return timeStr = string.Format("{0}:0{1}:0{2}", time / 3600, (time % 3600) / 60, time % 60);
+                return string.Format("{0}:0{1}:0{2}", time / 3600, (time % 3600) / 60, time % 60);
             }
             else if ((time % 3600) / 60 < 10)
             {
-                return timeStr = string.Format("{0}:0{1}:{2}", time / 3600, (time % 3600) / 60, time % 60);
+                return string.Format("{0}:0{1}:{2}", time / 3600, (time % 3600) / 60, time % 60);
             }
             else if (time % 60 < 10)
             {
-                return timeStr = string.Format("{0}:{1}:0{2}", time / 3600, (time % 3600) / 60, time % 60);
+                return string.Format("{0}:{1}:0{2}", time / 3600, (time % 3600) / 60, time % 60);
             }
-            return timeStr = string.Format("{0}:{1}:{2}", time / 3600, (time % 3600) / 60, time % 60);
+            return string.Format("{0}:{1}:{2}", time / 3600, (time % 3600) / 60, time % 60);
         }
         else if (time >= 60)
         {
@@ -491,9 +490,9 @@ public class GameManager : MonoBehaviour
             {
                 // The minutes term is (time - time/3600)/60. Below 3600 the subtracted part is
                 // zero, so 125 gives "2:05". The minutes are never zero-padded.
-                return timeStr = string.Format("{0}:0{1}", (time - (time / 3600)) / 60, (time - (time / 3600)) % 60);
+                return string.Format("{0}:0{1}", (time - (time / 3600)) / 60, (time - (time / 3600)) % 60);
             }
-            return timeStr = string.Format("{0}:{1}", (time - (time / 3600)) / 60, (time - (time / 3600)) % 60);
+            return string.Format("{0}:{1}", (time - (time / 3600)) / 60, (time - (time / 3600)) % 60);
         }
         else
         {
@@ -567,10 +566,9 @@ public class GameManager : MonoBehaviour
 
     void AddTime()
     {
-        float currentInners = _gaugeBar.fillAmount;
         // The gain is added once per tap. Values are capped at 1 but not floored.
-        currentInners = currentInners + _listGameTimer[_currentHitIndex].addTime;
-        _gaugeBar.fillAmount = currentInners >= 1.0f ? 1.0f : currentInners;
+        float fill = _gaugeBar.fillAmount + _listGameTimer[_currentHitIndex].addTime;
+        _gaugeBar.fillAmount = fill >= 1.0f ? 1.0f : fill;
 
         _tweenCountLabel.DORestart();
         _tweenGaugeBar.DORestart();
@@ -619,12 +617,8 @@ public class GameManager : MonoBehaviour
             // The true result is passed only when this run's hits are above half the best score
             // and still below it. For example, with best 40, hit counts of 21..39 qualify. The
             // revive flag forces false.
-            int innerBreaks = _bestCount / 2;
-            if (_currentHitCount > innerBreaks
-            
-            && _currentHitCount < _bestCount
-            
-            )
+            int halfBest = _bestCount / 2;
+            if (_currentHitCount > halfBest && _currentHitCount < _bestCount)
             {
                 _endState.GameEnd(true);
             }
@@ -670,7 +664,7 @@ public class GameManager : MonoBehaviour
         if (_block[0].curState == BlockState.Angel)
         {
             RefreshBlock();
-            AddTime()   ;
+            AddTime();
             _em.OnAngelPung();
             // 악마를 쳐부수고 천사를 합체하면 코인 2배!!
             if (devilCrush)
@@ -717,10 +711,10 @@ public class GameManager : MonoBehaviour
             if (_block[0].curState == BlockState.Devil)
             {
                 // After a devil is hit, the front slot becomes a random state in 2..6 and the tail
-                // slot becomes 1. The whole board is then redrawn from the list without rotating
-                // it.
-                _listTotalBlock[0] = (BlockState)(byte)Random.RandomRange(2, 7);
-                _listTotalBlock[_listTotalBlock.Count - 1] = (BlockState)(byte)1;
+                // slot becomes a Devil. The whole board is then redrawn from the list without
+                // rotating it.
+                _listTotalBlock[0] = (BlockState)Random.RandomRange(2, 7);
+                _listTotalBlock[_listTotalBlock.Count - 1] = BlockState.Devil;
 
                 _em.OnDevilPung();
                 RefreshDevil();
@@ -1009,17 +1003,12 @@ public class GameManager : MonoBehaviour
             {
                 if (_listTotalBlock[i] != BlockState.Angel)
                 {
-                    BlockState target = BlockState.Gold;
-                    target = _listTotalBlock[i];
-                    _listGoldBlock.Add(target);
+                    _listGoldBlock.Add(_listTotalBlock[i]);
                     _listTotalBlock[i] = BlockState.Gold;
                 }
                 else
                 {
-                    BlockState target = BlockState.Gold;
-                    target = _listTotalBlock[i];
-
-                    _listGoldBlock.Add(target);
+                    _listGoldBlock.Add(_listTotalBlock[i]);
                 }
             }
 
