@@ -10,7 +10,7 @@ public class Boom : MonoBehaviour
         // Does nothing unless both the prefab and the spawn point are assigned.
         if (boomDummy != null && boomObject != null)
         {
-            GameObject eBoom = Instantiate(boomObject, boomDummy.position, Quaternion.identity);
+            Instantiate(boomObject, boomDummy.position, Quaternion.identity);
         }
     }
 }

@@ -16,8 +16,7 @@ public class EnemyDataTable
 	{
 		string[] assetData;
 
-		TextAsset text = null;
-		text = Resources.Load(path) as TextAsset;
+		TextAsset text = Resources.Load(path) as TextAsset;
 		// Splitting on '\n' alone leaves '\r' on lines from CRLF files; the string fields are
 		// trimmed, and int.Parse and float.Parse accept trailing whitespace.
 		assetData = text.text.Split('\n');
@@ -133,7 +132,7 @@ public class EnemyDataTable
 		if (index >= _enemyScriptData.Count)
             return null;
 
-		EnemyData returnValue = new EnemyData();
+		EnemyData returnValue;
 		_enemyScriptData.TryGetValue(index, out returnValue);
         if (returnValue == null)
             return null;

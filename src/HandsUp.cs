@@ -30,8 +30,8 @@ public class HandsUp : MonoBehaviour
 
         armW = transform;
         // FindChild needs children named "armU" and "armL".
-        armU = transform.FindChild("armU").transform;
-        armL = transform.FindChild("armL").transform;
+        armU = transform.FindChild("armU");
+        armL = transform.FindChild("armL");
         basePosW = armW.position;
         basePosL = armL.position;
         basePosU = armU.position;

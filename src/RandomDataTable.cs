@@ -22,8 +22,7 @@ public class RandomDataTable
 	public static string[] ReadFileOut(string path)
 	{
 		string[] linebreak =  { "\n" };
-		TextAsset bindata = null;
-		bindata = Resources.Load(path) as TextAsset;
+		TextAsset bindata = Resources.Load(path) as TextAsset;
 		string[] lines = bindata.text.Split(linebreak, 0);
 		return lines;
 	}
@@ -83,7 +82,7 @@ public class RandomDataTable
 		if (index >= _randomScriptData.Count)
 			return null;
 
-		RandomData basedata = new RandomData();
+		RandomData basedata;
 		_randomScriptData.TryGetValue(index, out basedata);
 		if (basedata == null)
 			return null;

@@ -8,8 +8,7 @@ public class UnityAdsInitializer : MonoBehaviour {
 	[SerializeField] string iosGameId = "YOUR_IOS_GAME_ID";
 
 	void Start () {
-        string gameId = null;
-        gameId = androidGameId;
+        string gameId = androidGameId;
 
         // Skips unsupported platforms and an SDK already initialized by an earlier scene load.
         if (Advertisement.isSupported && !Advertisement.isInitialized) {
