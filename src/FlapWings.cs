@@ -9,7 +9,7 @@ public class FlapWings : MonoBehaviour
     public int myWings;
 
     private int preWing;    
-    private Image rt;
+    private Image img;
     private int cnt;
     private float timer;
     private Sprite[] wings = new Sprite[2];
@@ -20,7 +20,7 @@ public class FlapWings : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        rt = transform.GetComponent<Image>();
+        img = transform.GetComponent<Image>();
 
         timer = Time.time;
 
@@ -77,11 +77,11 @@ public class FlapWings : MonoBehaviour
 
         if (isWide)
         {
-            rt.sprite = wings[0];
+            img.sprite = wings[0];
         }
         else
         {
-            rt.sprite = wings[1];
+            img.sprite = wings[1];
         }
     }
 }

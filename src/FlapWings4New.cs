@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class FlapWings4New : MonoBehaviour
 {
-    private SpriteRenderer rt;
+    private SpriteRenderer spriteRenderer;
     private int cnt;
     private float timer;
     private Sprite[] wings = new Sprite[2];
@@ -17,7 +17,7 @@ public class FlapWings4New : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        rt = transform.GetComponent<SpriteRenderer>();
+        spriteRenderer = transform.GetComponent<SpriteRenderer>();
 
         timer = Time.time;
 
@@ -55,11 +55,11 @@ public class FlapWings4New : MonoBehaviour
 
         if (isWide)
         {
-            rt.sprite = wings[0];
+            spriteRenderer.sprite = wings[0];
         }
         else
         {
-            rt.sprite = wings[1];
+            spriteRenderer.sprite = wings[1];
         }
     }
 }
